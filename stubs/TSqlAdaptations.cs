@@ -1,4 +1,5 @@
-// Part of the SQL Server stand-in: rewrites the T-SQL that SQLite lacks before a command runs.
+// Part of the SQL Server stand-in: rewrites the T-SQL that SQLite lacks before a command runs, and
+// makes each data reader name its columns as SqlClient does.
 using System.Data.Common;
 using System.Data.Entity.Infrastructure.Interception;
 using System.Text.RegularExpressions;
@@ -23,6 +24,14 @@ namespace IS.DaldeNia.StandIn
         public override void ReaderExecuting(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
         {
             Adapt(command);
+        }
+
+        public override void ReaderExecuted(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
+        {
+            if (interceptionContext.Result != null)
+            {
+                interceptionContext.Result = new SqlClientReader(interceptionContext.Result);
+            }
         }
 
         public override void ScalarExecuting(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)
