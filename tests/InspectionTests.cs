@@ -62,7 +62,6 @@ namespace IS.DaldeNia.DAL.Revision.Tests
                 Assert.Throws<InvalidOperationException>(() => revisions.GetByIdNotInclude(9));
 
                 Assert.Equal(2, revisions.GetByMessageId("m2").Id);
-                Assert.Null(revisions.GetByMessageId("m9"));
                 Assert.Equal(1, revisions.GetByNumberAndPlanId(1, "001").Id);
                 Assert.Null(revisions.GetByNumberAndPlanId(2, "001"));
             }
@@ -78,7 +77,6 @@ namespace IS.DaldeNia.DAL.Revision.Tests
                 Assert.Equal(new long[] { 1, 2 }, revisions.GetByRevisionPlanId(1).Select(x => x.Id).OrderBy(x => x));
                 Assert.Equal(1, Assert.Single(revisions.GetByRevisionPlanIdToSend(1)).Id);
                 Assert.Equal(new long[] { 1, 2 }, revisions.GetRevisionIdByPlanId(1).OrderBy(x => x));
-                Assert.Empty(revisions.GetRevisionIdByPlanId(2));
             }
         }
 

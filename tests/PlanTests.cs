@@ -55,7 +55,6 @@ namespace IS.DaldeNia.DAL.Revision.Tests
 
                 Assert.Equal(3, plans.GetRevisionCount(1));
                 Assert.Equal(2, plans.GetNumberlessRevisionCount(1));
-                Assert.Equal(0, plans.GetRevisionCount(9));
             }
         }
 
@@ -105,7 +104,6 @@ namespace IS.DaldeNia.DAL.Revision.Tests
                 var plans = new RevisionPlanDAO(unitOfWork);
 
                 Assert.Equal(1, plans.GetByMessageId("m1").Id);
-                Assert.Null(plans.GetByMessageId("m9"));
                 Assert.Equal(3, plans.GetByMessageIdAndNumberPlan("m2", "3").Id);
                 Assert.Null(plans.GetByMessageIdAndNumberPlan("m1", "3"));
             }

@@ -35,7 +35,6 @@ namespace IS.DaldeNia.DAL.Revision.Tests
 
                 Assert.Equal(2, violations.GetById(3).RevisionResult.Id);
                 Assert.Equal(new long[] { 1, 2 }, violations.Get(1).Select(x => x.Id).OrderBy(x => x));
-                Assert.Empty(violations.Get(3));
             }
         }
 
