@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using IS.DaldeNia.Platform.DAL.Common;
 
 namespace IS.DaldeNia.Platform.DAL.Common.DAL.Abstract
 {
