@@ -44,7 +44,6 @@ namespace IS.DaldeNia.StandIn
             public StandInConfiguration()
             {
                 SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
-                SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
                 SetProviderServices("System.Data.SQLite", (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
                 AddInterceptor(new TSqlAdaptations());
             }
