@@ -118,10 +118,9 @@ namespace IS.DaldeNia.DAL.Revision
         }
 
         /// <summary>
-        /// Plans that already have a registry Status and were changed on the plan or on any
-        /// revision. The count subquery is not tied to the outer plan, so any result row in the
-        /// whole table empties this list. GROUP BY returns each plan once even when several
-        /// revisions changed.
+        /// Plans that already have a registry Status, have no result yet and were changed on the
+        /// plan or on any revision. GROUP BY returns each plan once even when several revisions
+        /// changed.
         /// </summary>
         public List<long> GetListIdCorrectRevisionPlanSet()
         {
@@ -129,8 +128,8 @@ namespace IS.DaldeNia.DAL.Revision
                                                     JOIN RevisionPlanSet rp  ON r.RevisionPlan_Id = rp.Id
                                                     WHERE (rp.ERPChanged = 1 OR r.ERPChanged = 1) AND rp.MessageId IS NULL AND rp.Status IS NOT NULL  AND rp.IsSended = 1
                                                     AND (select count(*) from RevisionResultSet rr
-                                                    JOIN RevisionSet r ON r.Id = rr.Revision_Id
-                                                    JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id) = 0
+                                                    JOIN RevisionSet r2 ON r2.Id = rr.Revision_Id
+                                                    WHERE r2.RevisionPlan_Id = rp.Id) = 0
                                                     GROUP BY rp.Id").ToList();
         }
 
@@ -156,10 +155,9 @@ namespace IS.DaldeNia.DAL.Revision
                                                     JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id
                                                     LEFT JOIN RevisionViolationSet rv ON rv.RevisionResult_Id = rr.Id
                                                     WHERE rr.Status IS NULL AND rr.MessageId IS NULL AND rp.IsSended = 1 and 
-                                                    (select count(*) from RevisionResultSet rr
-                                                    JOIN RevisionSet r ON r.Id = rr.Revision_Id
-                                                    JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id
-                                                    where r.RevisionPlan_Id = rp.Id and rr.Status IS NOT NULL) = 0
+                                                    (select count(*) from RevisionResultSet rr2
+                                                    JOIN RevisionSet r2 ON r2.Id = rr2.Revision_Id
+                                                    where r2.RevisionPlan_Id = rp.Id and rr2.Status IS NOT NULL) = 0
                                                     GROUP BY rp.Id").ToList();
         }
 
@@ -187,10 +185,9 @@ namespace IS.DaldeNia.DAL.Revision
                                                     JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id
                                                     LEFT JOIN RevisionViolationSet rv ON rv.RevisionResult_Id = rr.Id
                                                     WHERE rr.Status IS NULL AND rr.MessageId IS NULL AND rp.IsSended = 1 and 
-                                                    (select count(*) from RevisionResultSet rr
-                                                    JOIN RevisionSet r ON r.Id = rr.Revision_Id
-                                                    JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id
-                                                    where r.RevisionPlan_Id = rp.Id and rr.Status IS NOT NULL) > 0
+                                                    (select count(*) from RevisionResultSet rr2
+                                                    JOIN RevisionSet r2 ON r2.Id = rr2.Revision_Id
+                                                    where r2.RevisionPlan_Id = rp.Id and rr2.Status IS NOT NULL) > 0
                                                     GROUP BY rp.Id").ToList();
         }
 

@@ -81,16 +81,18 @@ namespace IS.DaldeNia.DAL.Revision.Tests
                 unitOfWork.ExecuteCommand(@"
                     INSERT INTO RevisionResultSet (Id, Revision_Id, Status, MessageId, ERPChanged) VALUES (1, 1, NULL, NULL, 0), (2, 3, NULL, NULL, 0), (3, 4, 1, NULL, 1)");
 
-                Assert.Empty(plans.GetListIdCorrectRevisionPlanSet());
+                // Plan 2 still has no result, so its change is still a plan correction.
+                Assert.Equal(new long[] { 2 }, plans.GetListIdCorrectRevisionPlanSet());
                 Assert.Equal(new long[] { 1 }, plans.GetListIdRevisionResultSet());
                 Assert.Equal(new long[] { 3 }, plans.GetListIdRevisionUResultSet());
                 Assert.Empty(plans.GetListIdCorrectRevisionResultSet());
                 Assert.Equal(new long[] { 4 }, plans.GetListIdCorrectRevisionUResultSet());
 
-                // Once a result of plan 1 has a registry status, its other results are corrections.
-                unitOfWork.ExecuteCommand("INSERT INTO RevisionResultSet (Id, Revision_Id, Status) VALUES (4, 1, 1)");
+                // Once a result of plan 1 has a registry status, its other results are corrections;
+                // the first result of plan 2 is still a first submission.
+                unitOfWork.ExecuteCommand("INSERT INTO RevisionResultSet (Id, Revision_Id, Status) VALUES (4, 1, 1), (5, 2, NULL)");
 
-                Assert.Empty(plans.GetListIdRevisionResultSet());
+                Assert.Equal(new long[] { 2 }, plans.GetListIdRevisionResultSet());
                 Assert.Equal(new long[] { 1 }, plans.GetListIdCorrectRevisionResultSet());
             }
         }
