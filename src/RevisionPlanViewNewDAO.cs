@@ -3,7 +3,6 @@ using IS.DaldeNia.DAL.Revision;
 using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.Common;
 using IS.DaldeNia.Platform.Core.Data;
-using IS.DaldeNia.Platform.DAL.Common;
 using IS.DaldeNia.Platform.Common.ServicesStructures;
 using IS.DaldeNia.Platform.DAL.Common.Criteria;
 
