@@ -18,7 +18,7 @@ namespace IS.DaldeNia.DAL.Revision
         {
             // Loads the inspection with its inspector's inspectorate and the other reference data
             // in one query; returns null when the id is absent.
-            var result = this.DbSet
+            return this.DbSet
                 .Include(x => x.Inspector.Inspectorate)
                 .Include(x => x.RevisionType)
                 .Include(x => x.RevisionFoundation)
@@ -30,12 +30,11 @@ namespace IS.DaldeNia.DAL.Revision
                 .Include(x => x.RevisionResult)
                 .Include(x => x.RevisionOfficialPerson)
                 .Where(x => x.Id == id).FirstOrDefault();
-            return result;
         }
 
         public List<IS.DaldeNia.Core.Data.Revision > GetByRevisionPlanId(long planId)
         {
-            var result = this.DbSet
+            return this.DbSet
                 .Include(x => x.Inspector)
                 .Include(x => x.RevisionType)
                 .Include(x => x.RevisionFoundation)
@@ -44,12 +43,11 @@ namespace IS.DaldeNia.DAL.Revision
                 .Include(x => x.RevisionRegisterState)
                 .Include(x => x.RevisionNotificationType)
                 .Where(x => x.RevisionPlan_Id == planId).ToList();
-            return result;
         }
 
         public List<IS.DaldeNia.Core.Data.Revision> GetByRevisionPlanIdToSend(long planId)
         {
-            var result = this.DbSet
+            return this.DbSet
                 .Include(x => x.Inspector)
                 .Include(x => x.RevisionType)
                 .Include(x => x.RevisionFoundation)
@@ -58,7 +56,6 @@ namespace IS.DaldeNia.DAL.Revision
                 .Include(x => x.RevisionRegisterState)
                 .Include(x => x.RevisionNotificationType)
                 .Where(x => x.RevisionPlan_Id == planId && x.IsSended == true).ToList();
-            return result;
         }
 
         public bool IsIssueRevisionResult(long id)
@@ -73,7 +70,7 @@ namespace IS.DaldeNia.DAL.Revision
 
         public IS.DaldeNia.Core.Data.Revision GetByNumberAndPlanId(long planId, string number)
         {
-            var result = this.DbSet
+            return this.DbSet
                 .Include(x => x.Inspector)
                 .Include(x => x.RevisionType)
                 .Include(x => x.RevisionFoundation)
@@ -82,20 +79,17 @@ namespace IS.DaldeNia.DAL.Revision
                 .Include(x => x.RevisionRegisterState)
                 .Include(x => x.RevisionNotificationType)
                 .Where(x => x.RevisionPlan_Id == planId && x.NumberERP == number).FirstOrDefault();
-            return result;
         }
 
         public List<long> GetRevisionIdByPlanId(long revisionPlan_id)
         {
             // The plan id is passed as a query parameter, not spliced into the SQL; GROUP BY
             // removes duplicate ids.
-            var result = _unitOfWork.ExecuteQuery<long>(@"SELECT r.Id
+            return _unitOfWork.ExecuteQuery<long>(@"SELECT r.Id
                                                     FROM RevisionSet r
                                                     LEFT JOIN RevisionPlanSet rp ON r.RevisionPlan_Id = rp.Id
                                                     WHERE rp.Id = {0}
                                                     GROUP BY r.Id", revisionPlan_id).ToList();
-
-            return result;
         }
         public IS.DaldeNia.Core.Data.Revision GetByMessageId(string messageId)
         {

@@ -24,12 +24,11 @@ namespace IS.DaldeNia.DAL.Revision
         /// </summary>
         public List<CodeFirstCore.RevisionEfficiencyEstimation> GetAll(PlatformCore.Inspectorate inspectorate, PlatformCore.Inspectorate regionInspectorate = null)
         {
-            List<CodeFirstCore.RevisionEfficiencyEstimation> resultEstimations;
             var inspectorateId = inspectorate?.Id;
 
             // When the id is null the plain equality never matches, so the second branch selects
             // rows with a null office instead.
-            resultEstimations = DbSet
+            var resultEstimations = DbSet
                                 .Where(x => x.Inspectorate_Id == inspectorateId || (inspectorateId == null && x.Inspectorate_Id == null))
                                 .ToList();
 
@@ -62,8 +61,7 @@ namespace IS.DaldeNia.DAL.Revision
             List<CodeFirstCore.RevisionEfficiencyEstimation> headers = new List<CodeFirstCore.RevisionEfficiencyEstimation>();
             foreach (var index in CodeFirstCore.RevisionEfficiencyEstimation.HeadersIndexes)
             {
-                var estimation = CodeFirstCore.RevisionEfficiencyEstimation.CreateHeadingByIndex(index);
-                headers.Add(estimation);
+                headers.Add(CodeFirstCore.RevisionEfficiencyEstimation.CreateHeadingByIndex(index));
             }
             return headers;
         }

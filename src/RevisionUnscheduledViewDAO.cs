@@ -20,10 +20,8 @@ namespace IS.DaldeNia.DAL.Revision
 
         public override RevisionUnscheduledView GetById(long id)
         {
-            var result =
-                _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE Id={0}", id)
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE Id={0}", id)
                 .Single();
-            return result;
         }
 
 
@@ -43,8 +41,7 @@ namespace IS.DaldeNia.DAL.Revision
         public List<RevisionUnscheduledView> Get(long personNumber)
         {
             // Only unscheduled rows for the given person number are returned.
-            var result = _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE IsScheduled = 0 and PersonNumber = {0}", personNumber).ToList();
-            return result;
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE IsScheduled = 0 and PersonNumber = {0}", personNumber).ToList();
         }
 
         public List<RevisionUnscheduledView> Search(Inspectorate inspectorate, DateTime? startDate, DateTime? endDate)
@@ -94,13 +91,11 @@ namespace IS.DaldeNia.DAL.Revision
                 hasPrevCondition = true;
             }
 
-            var result = _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(sqlQuery + sqlWhere, parameters.ToArray()).ToList();
-            return result;
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(sqlQuery + sqlWhere, parameters.ToArray()).ToList();
         }
         public override List<RevisionUnscheduledView> GetAll()
         {
-            var result = _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE IsScheduled = {0}", false).ToList();
-            return result;
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>("SELECT * FROM vwRevisionUnscheduled WHERE IsScheduled = {0}", false).ToList();
         }
     }
 }
