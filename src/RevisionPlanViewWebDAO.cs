@@ -25,7 +25,7 @@ namespace IS.DaldeNia.DAL.Revision
             }
             count = _unitOfWork.ExecuteQuery<int>(string.Format("SELECT COUNT(*) FROM ({0}) t", query), parameters).First();
 
-            return _unitOfWork.ExecuteQuery<PersonAtRiskSelectionView>(this.GetPagingWithIndex(query, start, limit, sort), parameters).ToList<PersonAtRiskSelectionView>();
+            return _unitOfWork.ExecuteQuery<PersonAtRiskSelectionView>(this.GetPagingWithIndex(query, start, limit, sort), parameters).ToList();
         }
 
 
@@ -34,7 +34,7 @@ namespace IS.DaldeNia.DAL.Revision
             object[] parameters;
             string query = SqlQueryCreater.BuildAttractionRiskSqlQuery(inspectorate_Id, currentYear, out parameters);         
 
-            return _unitOfWork.ExecuteQuery<long>(string.Format("SELECT t.Attraction_Id FROM ({0}) t", query), parameters).ToList<long>();
+            return _unitOfWork.ExecuteQuery<long>(string.Format("SELECT t.Attraction_Id FROM ({0}) t", query), parameters).ToList();
         } 
 
         public List<PersonAtRiskSelectionView> GetPersonAtRiskPagging(int start, int limit, string sort, long? inspectorate_Id, int currentYear, string search, ref int count, List<long> selectedItemsId)
@@ -46,7 +46,7 @@ namespace IS.DaldeNia.DAL.Revision
             {
                 sort = orderBy;
             }
-            return _unitOfWork.ExecuteQuery<PersonAtRiskSelectionView>(this.GetQueryByPaging(query, start, limit, sort, search, out count, parameters, selectedItemsId), parameters).ToList<PersonAtRiskSelectionView>();
+            return _unitOfWork.ExecuteQuery<PersonAtRiskSelectionView>(this.GetQueryByPaging(query, start, limit, sort, search, out count, parameters, selectedItemsId), parameters).ToList();
         }     
 
         public string GetQueryByPaging(string query, int start, int limit, string sort, string search, out int count, object[] parameters, List<long> selectedItemsId)

@@ -18,7 +18,7 @@ namespace IS.DaldeNia.DAL.Revision
 
         public override RevisionScheduledView GetById(long id)
         {
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>("SELECT * FROM vwRevisionScheduled WHERE Id={0}", id).Single<RevisionScheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>("SELECT * FROM vwRevisionScheduled WHERE Id={0}", id).Single();
         }
 
         public override RevisionScheduledView Create()
@@ -33,7 +33,7 @@ namespace IS.DaldeNia.DAL.Revision
 
         public List<RevisionScheduledView> Get(long personNumber)
         {
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>("SELECT * FROM vwRevisionScheduled WHERE IsScheduled = 1 and PersonNumber = {0}", personNumber).ToList<RevisionScheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>("SELECT * FROM vwRevisionScheduled WHERE IsScheduled = 1 and PersonNumber = {0}", personNumber).ToList();
         }
 
         public List<RevisionScheduledView> PrintPlan(long plan_id)
@@ -61,7 +61,7 @@ namespace IS.DaldeNia.DAL.Revision
 	            IsScheduled = 1 and RevisionPlan_Id = {0}", plan_id);
 
             return _unitOfWork.ExecuteQuery<RevisionScheduledView>(q)
-               .ToList<RevisionScheduledView>();
+               .ToList();
         }
 
         public List<RevisionScheduledView> Search(
@@ -104,13 +104,13 @@ namespace IS.DaldeNia.DAL.Revision
             }
 
             return _unitOfWork.ExecuteQuery<RevisionScheduledView>(q1 + q2)
-                .ToList<RevisionScheduledView>();
+                .ToList();
         }
 
         public override List<RevisionScheduledView> GetAll()
         {
             return _unitOfWork.ExecuteQuery<RevisionScheduledView>("SELECT * FROM vwRevisionScheduled WHERE IsScheduled = {0}", true)
-                .ToList<RevisionScheduledView>();
+                .ToList();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace IS.DaldeNia.DAL.Revision
 
             count = _unitOfWork.ExecuteQuery<int>(string.Format("SELECT COUNT(*) FROM ({0}) t", query), personNumber).First();
 
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(this.GetPagingWithIndex(query, start, limit, sort), personNumber).ToList<RevisionScheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(this.GetPagingWithIndex(query, start, limit, sort), personNumber).ToList();
         }
 
         public List<RevisionScheduledView> SearchWithPagging(long? inspectorate_Id, DateTime? startDate, DateTime? endDate, long? RevisionPlan_id,
@@ -77,7 +77,7 @@ namespace IS.DaldeNia.DAL.Revision
 
             count = _unitOfWork.ExecuteQuery<int>(string.Format("SELECT COUNT(*) FROM ({0}) t", query)).First();
 
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(this.GetPagingWithIndex(query, start, limit, sort)).ToList<RevisionScheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(this.GetPagingWithIndex(query, start, limit, sort)).ToList();
         }
     }
 }

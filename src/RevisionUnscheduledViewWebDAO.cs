@@ -28,7 +28,7 @@ namespace IS.DaldeNia.DAL.Revision
 
             count = _unitOfWork.ExecuteQuery<int>(string.Format("SELECT COUNT(*) FROM ({0}) t", query), personNumber).First();
 
-            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(this.GetPagingWithIndex(query, start, limit, sort), personNumber).ToList<RevisionUnscheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(this.GetPagingWithIndex(query, start, limit, sort), personNumber).ToList();
         }
 
         public List<RevisionUnscheduledView> SearchWithPagging(long? inspectorate_id, DateTime? startDate, DateTime? endDate,
@@ -70,7 +70,7 @@ namespace IS.DaldeNia.DAL.Revision
 
             count = _unitOfWork.ExecuteQuery<int>(string.Format("SELECT COUNT(*) FROM ({0}) t", query)).First();
 
-            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(this.GetPagingWithIndex(query, start, limit, sort)).ToList<RevisionUnscheduledView>();
+            return _unitOfWork.ExecuteQuery<RevisionUnscheduledView>(this.GetPagingWithIndex(query, start, limit, sort)).ToList();
         }
     }
 }

@@ -14,7 +14,7 @@ namespace IS.DaldeNia.DAL.Revision
 
         public List<RevisionViolationPrecept> GetRevisionViolationPreceptsByRevisionViolationId(long revisionViolationId)
         {
-            return this.DbSet.Where(x => x.RevisionViolation_Id == revisionViolationId).ToList<RevisionViolationPrecept>();
+            return this.DbSet.Where(x => x.RevisionViolation_Id == revisionViolationId).ToList();
         }
     }
 }
