@@ -59,25 +59,25 @@ namespace IS.DaldeNia.DAL.Revision
             // inspectorate code, then eight digits, count toward the maximum.
             var pattern = new Regex("^(" + Current.RegionCode + ")(\\d?\\d?" + Current.InspectorateCode + ")\\d{8}");
 
-            var numberTmps = new List<long>();
+            var matchingNumbers = new List<long>();
             foreach (var number in numbers)
             {
                 if (pattern.IsMatch(number.ToString()))
                 {
-                    numberTmps.Add(number.Value);
+                    matchingNumbers.Add(number.Value);
                 }
             }
             
             // With no matching number, the first one is built from the region code, the
             // inspectorate code padded to three digits and the serial 00000001; a code of 5 gives
             // "005".
-            var maxNumberTmp = (numberTmps.Count > 0 ? numberTmps.Max() + 1 : long.Parse(Current.RegionCode + Current.InspectorateCode.ToString().PadLeft(3, '0') + "00000001"));
+            var nextNumber = matchingNumbers.Count > 0 ? matchingNumbers.Max() + 1 : long.Parse(Current.RegionCode + Current.InspectorateCode.ToString().PadLeft(3, '0') + "00000001");
 
             // A caller-supplied maxNumber that is at least the computed value wins, and the result
             // is maxNumber + 1.
-            if (maxNumber >= maxNumberTmp) return (maxNumber == null) ? (long?)null : maxNumber + 1;
+            if (maxNumber >= nextNumber) return maxNumber == null ? null : maxNumber + 1;
 
-            return maxNumberTmp;
+            return nextNumber;
         }
     }
 }
