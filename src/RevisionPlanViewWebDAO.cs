@@ -54,17 +54,17 @@ namespace IS.DaldeNia.DAL.Revision
             if (selectedItemsId != null && selectedItemsId.Count > 0)
             {
                 string ids = string.Join(",", selectedItemsId);
-                string q0 = string.Format(
+                string checkedCountQuery = string.Format(
 @"SELECT COUNT(*) FROM (SELECT CAST(CASE WHEN ar.Attraction_Id IN ({1}) THEN 1 ELSE 0 END AS BIT) AS IsChecked, ar.* from ({0}) ar) t WHERE 1 = 1 {2}", query, ids, search);
-                count = _unitOfWork.ExecuteQuery<int>(q0, parameters).First();
+                count = _unitOfWork.ExecuteQuery<int>(checkedCountQuery, parameters).First();
 
                 return string.Format(
 @"SELECT * FROM (SELECT ROW_NUMBER() OVER(ORDER BY {3}, Id) AS _pagenumber, t.* FROM (SELECT CAST(CASE WHEN ar.Attraction_Id IN ({5}) THEN 1 ELSE 0 END AS BIT) AS IsChecked, ar.* FROM ({0}) ar) t WHERE 1 = 1 {4}) q WHERE _pagenumber BETWEEN {1} AND {2} ORDER BY {3}",
                     query, start + 1, start + limit, sort, search, ids);
 
             }
-            string q = string.Format("SELECT COUNT(*) FROM ({0}) t WHERE 1 = 1 {1}", query, search);
-            count = _unitOfWork.ExecuteQuery<int>(q, parameters).First();
+            string countQuery = string.Format("SELECT COUNT(*) FROM ({0}) t WHERE 1 = 1 {1}", query, search);
+            count = _unitOfWork.ExecuteQuery<int>(countQuery, parameters).First();
 
             return string.Format(
 @"SELECT * FROM (SELECT ROW_NUMBER() OVER(ORDER BY {3}, Id) AS _pagenumber, t.* FROM ({0}) t WHERE 1 = 1 {4}) q WHERE _pagenumber BETWEEN {1} AND {2} ORDER BY {3}",

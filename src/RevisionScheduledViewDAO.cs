@@ -39,7 +39,7 @@ namespace IS.DaldeNia.DAL.Revision
         public List<RevisionScheduledView> PrintPlan(long plan_id)
         {
 
-            var q = string.Format(
+            var query = string.Format(
             @"
             SELECT
 	            ad.ResolutionSerie,		
@@ -60,7 +60,7 @@ namespace IS.DaldeNia.DAL.Revision
             WHERE 
 	            IsScheduled = 1 and RevisionPlan_Id = {0}", plan_id);
 
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(q)
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(query)
                .ToList();
         }
 
@@ -68,42 +68,42 @@ namespace IS.DaldeNia.DAL.Revision
             Inspectorate inspectorate, DateTime? startDate, DateTime? endDate, Core.Data.RevisionPlan RevisionPlan)
         {
 
-            var q1 = "Select * From vwRevisionScheduled";
-            var q2 = string.Format(" WHERE IsScheduled = {0}", 1);
+            var sqlQuery = "Select * From vwRevisionScheduled";
+            var sqlWhere = string.Format(" WHERE IsScheduled = {0}", 1);
             bool andRequired = true;
             if (inspectorate != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("Inspectorate_Id = {0}", inspectorate.Id);
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("Inspectorate_Id = {0}", inspectorate.Id);
                 andRequired = true;
             }
 
             if (startDate != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("(ISNULL(OrderDate,'19000101') >= '{0:yyyyMMdd HH:mm:ss.fff}' OR OrderDate IS NULL)", startDate.StartOfDay());
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("(ISNULL(OrderDate,'19000101') >= '{0:yyyyMMdd HH:mm:ss.fff}' OR OrderDate IS NULL)", startDate.StartOfDay());
                 andRequired = true;
             }
 
             if (endDate != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("(ISNULL(OrderDate,'19000101') <= '{0:yyyyMMdd HH:mm:ss.fff}' OR OrderDate IS NULL)", endDate.EndOfDay());
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("(ISNULL(OrderDate,'19000101') <= '{0:yyyyMMdd HH:mm:ss.fff}' OR OrderDate IS NULL)", endDate.EndOfDay());
                 andRequired = true;
             }
 
             if (RevisionPlan != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("RevisionPlan_Id ={0}", RevisionPlan.Id);
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("RevisionPlan_Id ={0}", RevisionPlan.Id);
                 andRequired = true;
             }
 
-            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(q1 + q2)
+            return _unitOfWork.ExecuteQuery<RevisionScheduledView>(sqlQuery + sqlWhere)
                 .ToList();
         }
 

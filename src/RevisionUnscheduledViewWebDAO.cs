@@ -35,34 +35,34 @@ namespace IS.DaldeNia.DAL.Revision
             int start, int limit, string sort, string search, out int count)
         {
 
-            var q1 = "Select * From vwRevisionUnscheduled";
-            var q2 = string.Format(" WHERE IsScheduled = {0}", 0);
+            var sqlQuery = "Select * From vwRevisionUnscheduled";
+            var sqlWhere = string.Format(" WHERE IsScheduled = {0}", 0);
             bool andRequired = true;
             if (inspectorate_id != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("Inspectorate_Id = {0}", inspectorate_id);
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("Inspectorate_Id = {0}", inspectorate_id);
                 andRequired = true;
             }
 
             if (startDate != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("(ISNULL(StartDate,'19000101') >= '{0:yyyyMMdd HH:mm:ss.fff}' OR StartDate IS NULL)", startDate.StartOfDay());
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("(ISNULL(StartDate,'19000101') >= '{0:yyyyMMdd HH:mm:ss.fff}' OR StartDate IS NULL)", startDate.StartOfDay());
                 andRequired = true;
             }
 
             if (endDate != null)
             {
                 if (andRequired)
-                    q2 += " AND ";
-                q2 += string.Format("(ISNULL(StartDate,'19000101') <= '{0:yyyyMMdd HH:mm:ss.fff}' OR StartDate IS NULL)", endDate.EndOfDay());
+                    sqlWhere += " AND ";
+                sqlWhere += string.Format("(ISNULL(StartDate,'19000101') <= '{0:yyyyMMdd HH:mm:ss.fff}' OR StartDate IS NULL)", endDate.EndOfDay());
                 andRequired = true;
             }
 
-            var query = q1 + q2;
+            var query = sqlQuery + sqlWhere;
             if (!string.IsNullOrWhiteSpace(search))
             {
                 query = query + search;
